@@ -9,10 +9,11 @@ using System.Windows.Forms;
 
 static class Program
 {
-    public const string Site = "https://setup-downloads.example";
+    // AETHER_SETUP_SITE points the download at another server (a local one for tries and tests).
+    public static readonly string Site = Environment.GetEnvironmentVariable("AETHER_SETUP_SITE") ?? "https://setup-downloads.example";
 
-    public const string ZipUrl = Site + "/download/AetherBackupPro-Setup.zip";
-    public const string HashUrl = Site + "/download/AetherBackupPro-Setup.zip.sha256";
+    public static readonly string ZipUrl = Site + "/download/AetherBackupPro-Setup.zip";
+    public static readonly string HashUrl = Site + "/download/AetherBackupPro-Setup.zip.sha256";
     public const string DefaultDest = @"C:\AetherBackupPro";
 
     static Action<int, string> Emit;
