@@ -523,7 +523,7 @@ class SetupForm : Form
             // On failure the wizard stays on the Installing page and shows the engine's error text
             // in detail. UpdateButtons then offers a retry.
             failed = true; status.ForeColor = Err; status.Text = "Namestitev ni uspela";
-            detail.Text = err; bar.Invalidate(); UpdateButtons();
+            detail.Text = err; bar.Invalidate(); ShowStages(); UpdateButtons();
         }
     }
 

@@ -108,6 +108,7 @@ public class WizardTests
             Server.Until(() => Shows(f, "Namestitev ni uspela"));
             Assert.Equal("Nameščam Aether Backup Pro", Title(f));
             Assert.True(Shows(f, "Ni mogoče doseči strežnika."));
+            Assert.False(Shows(f, "›"));
             Assert.True(Button(f, "Nazaj").Enabled);
             using (new Server(Server.Root + "site"))
             {
