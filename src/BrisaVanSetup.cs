@@ -154,9 +154,10 @@ class Engine
                 File.Delete(zip);
                 if (attempt == 5) return "Prenesena datoteka se ne ujema s podpisom. Poskusi znova čez nekaj minut.";
             }
-            catch (WebException we)
+            // A connection that breaks while the body is read raises an IOException.
+            catch (Exception we) when (we is WebException || we is IOException)
             {
-                HttpWebResponse hr = we.Response as HttpWebResponse;
+                HttpWebResponse hr = (we as WebException)?.Response as HttpWebResponse;
                 if (hr != null && hr.StatusCode == HttpStatusCode.RequestedRangeNotSatisfiable)
                 { try { File.Delete(zip); } catch { } }
                 if (attempt == 5) return "Prenos ni uspel. Preveri internetno povezavo in poskusi znova.\n(" + we.Message + ")";
