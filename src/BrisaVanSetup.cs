@@ -90,7 +90,8 @@ class Engine
             if (!File.Exists(exe)) return "Paket je nepopoln (manjka namestitveni program).";
 
             report(88, "Nameščam Aether Backup Pro...");
-            string quietArgs = "/S \"--dest=" + dest + "\"" + (shortcut ? "" : " --no-shortcut");
+            // A backslash before the closing quote would escape it, so the trailing ones are doubled.
+            string quietArgs = "/S \"--dest=" + dest + new string('\\', dest.Length - trimmed.Length) + "\"" + (shortcut ? "" : " --no-shortcut");
             using (Process proc = Process.Start(new ProcessStartInfo(exe, quietArgs) { UseShellExecute = false, CreateNoWindow = true }))
             {
                 int p = 88;
