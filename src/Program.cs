@@ -468,7 +468,7 @@ class SetupForm : Form
                 // The callback runs on the worker thread, so every field and control update is
                 // sent to the UI thread with BeginInvoke. The worker does not wait for it, so
                 // progress calls never block the download.
-                BeginInvoke(new MethodInvoker(delegate
+                Post(new MethodInvoker(delegate
                 {
                     percent = p; status.Text = msg;
                     // Maps the engine's overall percent to one of the five StageNames entries: 0–1
@@ -482,11 +482,15 @@ class SetupForm : Form
             });
             // Done is also sent through BeginInvoke. It is queued after every progress update
             // already posted, so the last progress message cannot overwrite the final state.
-            BeginInvoke(new MethodInvoker(delegate { Done(err); }));
+            Post(new MethodInvoker(delegate { Done(err); }));
         });
         // As a background thread, it will not keep the process alive once the form has closed.
         th.IsBackground = true; th.Start();
     }
+
+    // Once the window has been closed during an install, the worker has nothing left to update,
+    // and BeginInvoke would throw on its thread.
+    void Post(MethodInvoker m) { try { BeginInvoke(m); } catch (InvalidOperationException) { } }
 
     void ShowStages()
     {

@@ -1,6 +1,10 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -118,5 +122,29 @@ public class WizardTests
                 Server.Until(() => Title(f) == "Namestitev je končana");
             }
         }
+    }
+
+    [Fact]
+    public void Close_DuringInstall_AsksAndYesLetsTheWorkerEndQuietly()
+    {
+        // Nothing answers the hash request, so the install waits on it until the window is closed.
+        var server = new TcpListener(IPAddress.Loopback, Server.Port); server.Start();
+        var f = ToSummary(Path.Combine(Server.Temp(), "Aether"));
+        Button(f, "Namesti").PerformClick();
+        Server.Until(() => server.Pending());
+        string asked = null;
+        var yes = new System.Windows.Forms.Timer { Interval = 200 };
+        yes.Tick += (s, e) => { var box = Application.OpenForms.Cast<Form>().FirstOrDefault(b => b != f); if (box != null) { asked = box.Text; box.DialogResult = DialogResult.Yes; } };
+        yes.Start(); f.Close(); yes.Stop();
+        Assert.Equal("Aether", asked);
+        Assert.True(f.IsDisposed);
+        // The worker's request now fails, and it reports to the closed window.
+        object lost = null;
+        UnhandledExceptionEventHandler onLost = (s, e) => lost = e.ExceptionObject;
+        AppDomain.CurrentDomain.UnhandledException += onLost;
+        server.AcceptTcpClient().Close(); server.Stop();
+        Thread.Sleep(1000);
+        AppDomain.CurrentDomain.UnhandledException -= onLost;
+        Assert.Null(lost);
     }
 }
