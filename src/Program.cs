@@ -8,8 +8,7 @@ using System.Windows.Forms;
 class SetupForm : Form
 {
     /// <summary>
-    /// Page indexes. They must match the order of the pages array, StepNames, and the numeric step
-    /// checks in UpdateButtons.
+    /// Page indexes. They must match the order of the pages array and StepNames.
     /// </summary>
     const int Welcome = 0, Licence = 1, Terms = 2, Privacy = 3, LocationPg = 4, Summary = 5, Installing = 6, Finish = 7;
     static readonly Color Bg = ColorTranslator.FromHtml("#0E1220"),
@@ -409,11 +408,10 @@ class SetupForm : Form
         // Back is shown only on pages 1 to 5, between Welcome and Installing, and never while the
         // engine is running. The Installing case below can override this to allow going back after
         // a failure.
-        back.Visible = step > 0 && step < 6 && !running;
-        // Cancel stays hidden while an install is actively running on the Installing page (6), and
-        // on the Finish page (7). It comes back if the install failed. The numbers 6 and 7 are the
-        // same as the Installing and Finish constants.
-        cancel.Visible = step < 7 && !(step == 6 && !failed && !finished);
+        back.Visible = step > 0 && step < Installing && !running;
+        // Cancel stays hidden while an install is actively running on the Installing page, and on
+        // the Finish page. It comes back if the install failed.
+        cancel.Visible = step < Finish && !(step == Installing && !failed && !finished);
         cancel.Text = "Prekliči";
         switch (step)
         {
