@@ -245,7 +245,7 @@ class SetupForm : Form
         p.Controls.Add(L("Priporočeno: privzeto mesto na disku C: (ne v začasnih datotekah).", 0, 44, 510, 22, Muted, 10, false));
         var card = new RoundedPanel(Card, 18) { Location = new Point(0, 84), Size = new Size(510, 200) };
         card.Controls.Add(L("Namesti v mapo", 16, 12, 300, 22, Muted, 10, false));
-        dest.Text = @"C:\AetherBackupPro";
+        dest.Text = Program.DefaultDest;
         dest.Location = new Point(16, 38); dest.Width = 370;
         dest.BackColor = Bg; dest.ForeColor = Fg; dest.BorderStyle = BorderStyle.FixedSingle;
         // Each edit re-checks the drive, so the free-space line follows the typed path.
