@@ -16,8 +16,6 @@ static class Program
     public static readonly string HashUrl = Site + "/download/AetherBackupPro-Setup.zip.sha256";
     public const string DefaultDest = @"C:\AetherBackupPro";
 
-    static Action<int, string> Emit;
-
     [STAThread]
     static int Main(string[] args)
     {
@@ -51,7 +49,6 @@ class Engine
 {
     public string Cache = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "AetherSetupCache");
     public bool Cancel;
-    public string Speed = "";
 
     static string Fmt(long b) { return b < 1048576 ? (b / 1024.0).ToString("0") + " KB" : (b / 1048576.0).ToString("0.#") + " MB"; }
 
