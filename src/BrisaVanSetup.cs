@@ -117,7 +117,7 @@ class Engine
             {
                 long have = File.Exists(zip) ? new FileInfo(zip).Length : 0;
                 HttpWebRequest req = (HttpWebRequest)WebRequest.Create(Program.ZipUrl);
-            req.UserAgent = "AetherSetup/1";
+                req.UserAgent = "AetherSetup/1";
                 req.Timeout = 30000; req.ReadWriteTimeout = 30000;
                 if (have > 0) req.AddRange(have);
                 using (HttpWebResponse resp = (HttpWebResponse)req.GetResponse())
