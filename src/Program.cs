@@ -466,7 +466,7 @@ class SetupForm : Form
                 // The callback runs on the worker thread, so every field and control update is
                 // sent to the UI thread with BeginInvoke. The worker does not wait for it, so
                 // progress calls never block the download.
-                Post(new MethodInvoker(delegate
+                Post(delegate
                 {
                     percent = p; status.Text = msg;
                     // Maps the engine's overall percent to one of the five StageNames entries: 0–1
@@ -476,11 +476,11 @@ class SetupForm : Form
                     // stages will not match the real work.
                     stage = p < 2 ? 0 : (p < 70 ? 1 : (p < 76 ? 2 : (p < 88 ? 3 : 4)));
                     bar.Invalidate(); ShowStages();
-                }));
+                });
             });
             // Done is also sent through BeginInvoke. It is queued after every progress update
             // already posted, so the last progress message cannot overwrite the final state.
-            Post(new MethodInvoker(delegate { Done(err); }));
+            Post(delegate { Done(err); });
         });
         // As a background thread, it will not keep the process alive once the form has closed.
         th.IsBackground = true; th.Start();
