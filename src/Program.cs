@@ -54,7 +54,7 @@ class SetupForm : Form
         // Native.RoundWindow needs a real handle, not one created in the constructor body.
         HandleCreated += (s, e) => Native.RoundWindow(Handle);
         // Left-dragging the top 44 px moves the borderless window, since there is no title bar.
-        MouseDown += (s2, m) => { if (m.Button == MouseButtons.Left && m.Y < 44) Native.Drag(Handle); };
+        MouseDown += (s, e) => { if (e.Button == MouseButtons.Left && e.Y < 44) Native.Drag(Handle); };
         BackColor = Bg;
         ForeColor = Fg;
         Font = new Font("Segoe UI", 10f);
@@ -63,7 +63,7 @@ class SetupForm : Form
         side.Paint += PaintSide;
         // The sidebar covers the form's left edge, so it has its own drag zone: its top 100 px,
         // where the logo is drawn.
-        side.MouseDown += (s2, m) => { if (m.Button == MouseButtons.Left && m.Y < 100) Native.Drag(Handle); };
+        side.MouseDown += (s, e) => { if (e.Button == MouseButtons.Left && e.Y < 100) Native.Drag(Handle); };
         Controls.Add(side);
 
         // All eight pages share one location and size. Exactly one is visible at a time, and Go
